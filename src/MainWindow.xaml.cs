@@ -137,7 +137,7 @@ namespace NTCleaner
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
             // Collapsed hides the grid and frees its layout space.
-            tartGrid.Visibility = Visibility.Collapsed;
+            startGrid.Visibility = Visibility.Collapsed;
         }
     }
 }
