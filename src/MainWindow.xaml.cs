@@ -130,7 +130,7 @@ namespace NTCleaner
             }
             catch
             {
-                MessageBox.Show($"Unable to navigate to www.welvivik-nt8.example", "Error");
+                MessageBox.Show("Unable to navigate to www.welvivik-nt8.example", "Error");
             }
         }
 
